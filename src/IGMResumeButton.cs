@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class IGMResumeButton : IGMButton {
+    protected override void OnStartIGM() {
+        _sidePanel = transform.GetParentComponent<IGMSidePanel>();
+    }
+
+    protected override void OnClickIGM() {
+        // Hide sets Time.timeScale back to 1 and slides the panel out.
+        _sidePanel.Hide();
+    }
+
+    IGMSidePanel _sidePanel;
+}

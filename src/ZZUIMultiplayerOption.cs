@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ZZUIMultiplayerOption : ZZUIOption {
+	
+	void OnClick()
+	{
+		multiplayerMenu.OnClick(this.name);
+	}
+}
