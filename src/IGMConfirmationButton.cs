@@ -5,7 +5,7 @@ public class IGMConfirmationButton : IGMButton {
         // The role comes from the GameObject name. Only "Yes" confirms; any other name just closes
         // the dialog.
         _isYes = name == "Yes";
-        _confirmationDialog = transform.GetParentComponent<IGMConfirmationDialog>();
+        _confirmationDialog = Utils.GetParentComponent<IGMConfirmationDialog>(transform);
     }
     protected override void OnClickIGM() {
         // OnClickYes does not close the dialog; the callback decides what happens next.

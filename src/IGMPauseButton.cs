@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class IGMPauseButton : IGMButton {
     protected override void OnStartIGM() {
-        _sidePanel = transform.GetParentComponent<IGM>().SidePanel;
+        _sidePanel = Utils.GetParentComponent<IGM>(transform).SidePanel;
         _curGameObject = gameObject;
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class IGMResumeButton : IGMButton {
     protected override void OnStartIGM() {
-        _sidePanel = transform.GetParentComponent<IGMSidePanel>();
+        _sidePanel = Utils.GetParentComponent<IGMSidePanel>(transform);
     }
 
     protected override void OnClickIGM() {

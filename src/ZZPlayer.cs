@@ -114,7 +114,6 @@ public class ZZPlayer : MonoBehaviour {
             iTween.MoveTo(
                 gameObject, 
                 iTween.Hash(
-                false,
                 "x", destination.x,
                 "y", destination.y,
                 "time", travelTime));

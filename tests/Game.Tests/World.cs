@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+// Each test starts from a fresh world: the engine stand-in is reset, the game's static state is
+// cleared as a new run of the app would have it, and the levels are registered again.
+public abstract class GameTest
+{
+    protected const float Frame = 1f / 60f;
+
+    protected GameTest()
+    {
+        Host.Reset();
+        foreach (Type t in typeof(ZZCache).Assembly.GetTypes())
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Scenes.Register();
+    }
+
+    protected static void Run(float seconds) { Host.Run(seconds, Frame); }
+    protected static GameObject Find(string name) { return GameObject.Find(name); }
+    protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+    protected static void Click(string name) { Program.Click(name); Host.Step(Frame); }
+    protected static void Touch(float x, float y) { UICamera.Touch(new Vector2(x, y)); Host.Step(Frame); }
+    protected static string[] Errors { get { return Host.Log.Where(l => l.StartsWith("Exception")).ToArray(); } }
+
+    // From the start of the app to the main menu: the disclaimer, splash and loading levels.
+    protected static void ToMainMenu()
+    {
+        Host.LoadLevel(0);
+        Run(13);
+    }
+
+    // From the main menu into a running game, past the intro zoom and the first tip.
+    protected static void StartGame(string option = "Singleplayer")
+    {
+        ToMainMenu();
+        if (option != "Singleplayer") { Click("Multiplayer"); Run(1.2f); }
+        Click(option);
+        Run(7);
+    }
+}
