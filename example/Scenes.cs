@@ -252,6 +252,7 @@ public static class Scenes
         Sprite("Background", disableAdsPrefab.transform, "button_bg");
         Sprite("Sprite", disableAdsPrefab.transform, "disableads");
         disableAdsPrefab.AddComponent<IGMDisableAdsButton>();
+        buttons.AddComponent<ZZMainMenuButtons>();
 
         // Game logic with its popup and disable-tips prefabs, the audio manager and the leaderboard facade.
         GameObject logic = Make("GameLogic", null);
