@@ -29,7 +29,7 @@ namespace UnityEngine
             pending = new List<GameObject>(); destroyQueue = new Dictionary<Object, float>();
             contacts = new Dictionary<long, bool>(); visible = new HashSet<Renderer>(); levels = new Dictionary<int, Action>();
             loadedLevel = -1; frame = 0; fixedStep = 0; batch = 0; fixedAccumulator = 0; asyncLevel = -1; asyncOp = null;
-            Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Application.Reset(); Screen.width = 960; Screen.height = 640;
+            Time.Reset(); Input.Reset(); Random.seed = 1; PlayerPrefs.Reset(); Application.Reset(); Screen.width = 960; Screen.height = 640;
             if (OnReset != null) OnReset();
         }
 

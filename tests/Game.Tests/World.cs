@@ -34,12 +34,16 @@ public abstract class GameTest
         Run(13);
     }
 
-    // From the main menu into a running game, past the intro zoom and the first tip.
-    protected static void StartGame(string option = "Singleplayer")
+    // From the main menu into a running game, past the intro zoom; unless asked to keep it, the
+    // first tip is closed and no more tips show.
+    protected static void StartGame(string option = "Singleplayer", bool keepTip = false)
     {
         ToMainMenu();
         if (option != "Singleplayer") { Click("Multiplayer"); Run(1.2f); }
         Click(option);
-        Run(7);
+        Run(7.5f);
+        if (keepTip) return;
+        ZZTutorial.SetTutorialDoneOnce(true);
+        Touch(480, 320);
     }
 }
