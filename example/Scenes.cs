@@ -272,7 +272,7 @@ public static class Scenes
         gameLogic.disableAdsButton = disableAds;
         gameLogic.disableAdsPrefab = disableAdsPrefab;
         Make("AudioManager", null).AddComponent<ZZAudioManager>();
-        OpenFeintFacade facade = Make("OpenFeint", null).AddComponent<OpenFeintFacade>();
+        OpenFeintFacade facade = Make("OpenFeintFacade", null).AddComponent<OpenFeintFacade>();
         facade.appName = "app"; facade.key = "key"; facade.secret = "secret"; facade.id = "0";
 
         ZZMenuManager menuManager = manager.AddComponent<ZZMenuManager>();

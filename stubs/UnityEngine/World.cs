@@ -203,6 +203,15 @@ namespace UnityEngine
             if (!destroyQueue.TryGetValue(obj, out old) || when < old) destroyQueue[obj] = when;
         }
 
+        // An object destroyed before its first frame never starts.
+        static bool DestroyPending(GameObject go)
+        {
+            float when;
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (destroyQueue.TryGetValue(t.gameObject, out when) && when == float.NegativeInfinity) return true;
+            return false;
+        }
+
         internal static void DestroyNow(Object obj)
         {
             if ((object)obj == null || obj.destroyed) return;
@@ -316,11 +325,12 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             frame++;
+            FlushDestroyed(float.NegativeInfinity);
             Time.Advance(dt);
             Input.NextFrame();
             phase = 0;
             foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (mb.isOn && !mb.started) { mb.started = true; Call(mb, "Start"); }
+                if (mb.isOn && !mb.started && !DestroyPending(mb.gameObject)) { mb.started = true; Call(mb, "Start"); }
             phase = 1;
             fixedAccumulator += Time.deltaTime;
             float frameDelta = Time.deltaTime;
@@ -343,8 +353,7 @@ namespace UnityEngine
             UpdateVisibility();
             phase = 5;
             RunCoroutines(2);
-            foreach (KeyValuePair<Object, float> d in new List<KeyValuePair<Object, float>>(destroyQueue))
-                if (d.Value <= Time.time) { destroyQueue.Remove(d.Key); DestroyNow(d.Key); }
+            FlushDestroyed(Time.time);
             if (asyncLevel >= 0)
             {
                 int level = asyncLevel; AsyncOperation op = asyncOp;
@@ -352,6 +361,13 @@ namespace UnityEngine
                 LoadLevel(level);
                 op.isDone = true;
             }
+        }
+
+        // What the host destroyed between frames goes before the next frame starts.
+        static void FlushDestroyed(float upTo)
+        {
+            foreach (KeyValuePair<Object, float> d in new List<KeyValuePair<Object, float>>(destroyQueue))
+                if (d.Value <= upTo) { destroyQueue.Remove(d.Key); DestroyNow(d.Key); }
         }
 
         static void UpdateVisibility()

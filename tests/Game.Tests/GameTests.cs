@@ -6,19 +6,6 @@ using Xunit;
 // Jobs 10 to 14: starting a game, moving, asteroid waves, scoring, damage and game over.
 public class GameTests : GameTest
 {
-    static ZZAsteroid[] Asteroids() { return Host.Objects.Select(g => g.GetComponent<ZZAsteroid>()).Where(a => a != null && a.name == "Asteroid(Clone)").ToArray(); }
-
-    static ZZAsteroid NextAsteroid()
-    {
-        for (int i = 0; i < 120; i++)
-        {
-            ZZAsteroid a = Asteroids().FirstOrDefault(x => x.collider.enabled && x.transform.position.x > 0);
-            if (a != null) return a;
-            Run(Frame);
-        }
-        throw new Xunit.Sdk.XunitException("no asteroid came");
-    }
-
     // Puts the next asteroid on a target and lets the physics step see it.
     static ZZAsteroid Hit(Vector3 at)
     {

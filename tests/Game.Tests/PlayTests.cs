@@ -7,17 +7,6 @@ using Xunit;
 // Jobs 15 to 17: turrets, power-ups and tips.
 public class PlayTests : GameTest
 {
-    static ZZAsteroid Asteroid()
-    {
-        for (int i = 0; i < 120; i++)
-        {
-            GameObject go = Host.Objects.FirstOrDefault(g => g.name == "Asteroid(Clone)" && g.collider.enabled && g.transform.position.x > 0);
-            if (go != null) return go.GetComponent<ZZAsteroid>();
-            Run(Frame);
-        }
-        throw new Xunit.Sdk.XunitException("no asteroid came");
-    }
-
     // What ZZAsteroidManager.TriggerPowerUp hands each power-up manager.
     static ZZPowerUp SpawnPowerUp(int type, int player = 1)
     {
@@ -37,7 +26,7 @@ public class PlayTests : GameTest
     public void AnAsteroidInTheSideTriggerGetsTheNearestTurretWhichFiresUntilItIsGone()
     {
         StartGame();
-        ZZAsteroid a = Asteroid();
+        ZZAsteroid a = NextAsteroid();
         a.transform.position = new Vector3(-300, 150, 0);
         a.rigidbody.velocity = Vector3.zero;
         Run(0.1f);
@@ -57,13 +46,13 @@ public class PlayTests : GameTest
     {
         StartGame();
         ZZTurret turret = ZZCache.turretManager.rightTurrets[0];
-        Asteroid().transform.position = turret.transform.position;
+        NextAsteroid().transform.position = turret.transform.position;
         Run(2 * Frame);
         Assert.True(turret.isDestroyed);
         Assert.NotNull(turret.transform.parent.GetComponent<Rigidbody>());
         Assert.False(turret.collider.enabled);
         GameObject dish = Find("Dish");
-        Asteroid().transform.position = dish.transform.position;
+        NextAsteroid().transform.position = dish.transform.position;
         Run(2 * Frame);
         Assert.NotNull(dish.transform.parent.GetComponent<Rigidbody>());
         ZZCache.turretManager.EnableAllTurrets();
@@ -130,8 +119,8 @@ public class PlayTests : GameTest
         StartGame();
         int health = 20;
         ZZShip.OnHealthUpdate += h => health = h;
-        ZZCache.ship.AsteroidHit(Asteroid());
-        ZZCache.ship.AsteroidHit(Asteroid());
+        ZZCache.ship.AsteroidHit(NextAsteroid());
+        ZZCache.ship.AsteroidHit(NextAsteroid());
         int hurt = health;
         Collect(SpawnPowerUp(2), ZZCache.playerManager.player1);
         Run(2);
@@ -143,7 +132,7 @@ public class PlayTests : GameTest
 
     static ZZAsteroid Newest()
     {
-        int id = Asteroid().ID;
+        int id = NextAsteroid().ID;
         while (Host.Objects.All(g => g.name != "Asteroid(Clone)" || g.GetComponent<ZZAsteroid>().ID <= id)) Run(Frame);
         Run(0.3f);
         return Host.Objects.Select(g => g.GetComponent<ZZAsteroid>()).First(x => x != null && x.name == "Asteroid(Clone)" && x.ID > id);
@@ -153,7 +142,7 @@ public class PlayTests : GameTest
     public void StasisHalvesAsteroidSpeedAndSpawningForTenSeconds()
     {
         StartGame();
-        ZZAsteroid a = Asteroid();
+        ZZAsteroid a = NextAsteroid();
         float speed = a.rigidbody.velocity.magnitude;
         Collect(SpawnPowerUp(3), ZZCache.playerManager.player1);
         Assert.NotNull(Find("StasisCloud(Clone)"));
@@ -202,7 +191,7 @@ public class PlayTests : GameTest
         Click("DisableTips");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0, PlayerPrefs.GetInt("TipsEnabled", 1));
-        ZZCache.ship.AsteroidHit(Asteroid());
+        ZZCache.ship.AsteroidHit(NextAsteroid());
         Assert.Equal(1f, Time.timeScale);
         ZZTutorial.SetTutorialDoneOnce(false);
         Host.LoadLevel(3);

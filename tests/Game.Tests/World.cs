@@ -27,6 +27,32 @@ public abstract class GameTest
     protected static void Touch(float x, float y) { UICamera.Touch(new Vector2(x, y)); Host.Step(Frame); }
     protected static string[] Errors { get { return Host.Log.Where(l => l.StartsWith("Exception")).ToArray(); } }
 
+    protected static ZZAsteroid[] Asteroids()
+    {
+        return Host.Objects.Select(g => g.GetComponent<ZZAsteroid>()).Where(a => a != null && a.name == "Asteroid(Clone)").ToArray();
+    }
+
+    // The next live asteroid on the field (right of centre), waiting for one to come.
+    protected static ZZAsteroid NextAsteroid()
+    {
+        for (int i = 0; i < 120; i++)
+        {
+            ZZAsteroid a = Asteroids().FirstOrDefault(x => x.collider.enabled && x.transform.position.x > 0);
+            if (a != null) return a;
+            Run(Frame);
+        }
+        throw new Xunit.Sdk.XunitException("no asteroid came");
+    }
+
+    // Asteroids hit the hull until the ship is destroyed, then the game-over message shows.
+    protected static void KillShip()
+    {
+        int health = 20;
+        ZZShip.OnHealthUpdate += h => health = h;
+        while (health > 0) ZZCache.ship.AsteroidHit(NextAsteroid());
+        Run(2.2f);
+    }
+
     // From the start of the app to the main menu: the disclaimer, splash and loading levels.
     protected static void ToMainMenu()
     {
