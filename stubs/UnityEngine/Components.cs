@@ -285,19 +285,27 @@ namespace UnityEngine
         public AudioClip clip;
         public bool mute, loop;
         public float volume = 1f, pitch = 1f, pan;
-        float endTime = float.NegativeInfinity;
+        float endTime = float.NegativeInfinity, oneShotEnd = float.NegativeInfinity;
         bool playing;
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
 
-        public bool isPlaying { get { return playing && (loop || Time.realtimeSinceStartup < endTime); } }
+        public bool isPlaying
+        {
+            get { float now = Time.realtimeSinceStartup; return (playing && (loop || now < endTime)) || now < oneShotEnd; }
+        }
         public void Play()
         {
             playing = clip != null;
             endTime = Time.realtimeSinceStartup + (clip != null ? clip.length : 0);
         }
         public void Pause() { playing = false; }
-        public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip c) { if (c != null) oneShots.Add(c); }
+        public void Stop() { playing = false; oneShotEnd = float.NegativeInfinity; }
+        public void PlayOneShot(AudioClip c)
+        {
+            if (c == null) return;
+            oneShots.Add(c);
+            oneShotEnd = Mathf.Max(oneShotEnd, Time.realtimeSinceStartup + c.length);
+        }
     }
 
     public class ParticleEmitter : Component
