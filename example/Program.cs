@@ -32,7 +32,7 @@ public static class Program
             foreach (GameObject go in Host.Objects)
             {
                 UILabel label = go.GetComponent<UILabel>();
-                if (label != null && label.enabled && label.text.Length > 0) Console.WriteLine("  " + go.name + ": " + label.text.Replace("\n", " / "));
+                if (label != null && label.enabled && label.text.Length > 0 && go.transform.lossyScale.x != 0) Console.WriteLine("  " + go.name + ": " + label.text.Replace("\n", " / "));
             }
             if (Host.Quits > 0) return;
         }

@@ -117,7 +117,7 @@ public static class Scenes
         Mesh(fader, "black").sharedMaterial.color = Color.black;
         Audio(fader, "splash_music", 8f);
         Box(fader, 1, 1);
-        fader.AddComponent<SplashFader>();
+        fader.AddComponent<SplashFader>().ExitDelay = 6f;
 
         Mesh(Make("IndustryText", null, 0, 60), "studio_text").gameObject.AddComponent<IndustryTextScript>();
         Mesh(Make("StacksText", null, 0, -60), "stacks_text");

@@ -48,7 +48,7 @@ public class ScreenTests : GameTest
         Assert.InRange(overlay.material.color.a, 0.3f, 0.7f);
         Run(1);
         Assert.False(overlay.enabled);
-        Run(6);
+        Run(5);
         Assert.False(overlay.enabled);
         Run(1);
         Assert.True(overlay.enabled);
