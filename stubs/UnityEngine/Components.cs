@@ -5,14 +5,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
     [Flags]
     public enum RigidbodyConstraints
     {
         None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16,
         FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
     }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+    public enum RigidbodyInterpolation { None, Interpolate }
 
     public class Camera : Behaviour
     {
@@ -65,8 +65,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public float mass = 1f, drag, maxAngularVelocity = 7f;
-        public bool isKinematic, useGravity;
+        public float mass = 1f, maxAngularVelocity = 7f;
+        public bool isKinematic;
         public RigidbodyConstraints constraints;
         public RigidbodyInterpolation interpolation;
 
@@ -86,13 +86,7 @@ namespace UnityEngine
         }
         Vector3 Change(Vector3 f, ForceMode mode)
         {
-            switch (mode)
-            {
-                case ForceMode.Impulse: return f / mass;
-                case ForceMode.VelocityChange: return f;
-                case ForceMode.Acceleration: return f * Time.fixedDeltaTime;
-                default: return f / mass * Time.fixedDeltaTime;
-            }
+            return mode == ForceMode.Impulse ? f / mass : f / mass * Time.fixedDeltaTime;
         }
     }
 

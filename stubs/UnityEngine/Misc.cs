@@ -9,11 +9,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime, time, realtimeSinceStartup, timeScale = 1f, fixedDeltaTime = 0.02f;
-        public static int frameCount;
-        internal static void Reset() { deltaTime = 0; time = 0; realtimeSinceStartup = 0; timeScale = 1f; frameCount = 0; }
+        internal static void Reset() { deltaTime = 0; time = 0; realtimeSinceStartup = 0; timeScale = 1f; }
         internal static void Advance(float dt)
         {
-            frameCount++;
             realtimeSinceStartup += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
@@ -29,7 +27,6 @@ namespace UnityEngine
         internal static void Press(KeyCode key) { queued.Add(key); }
         internal static void NextFrame() { up = down; down = queued; queued = new List<KeyCode>(); }
         public static bool anyKeyDown { get { return down.Count > 0; } }
-        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
     }
 

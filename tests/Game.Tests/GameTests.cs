@@ -187,8 +187,12 @@ public class GameTests : GameTest
         Assert.NotNull(Find("Sparks(Clone)"));
         Assert.NotNull(ZZCache.ship.GetComponent<iTween>());
         while (health > 0) Hit(hull.position);
-        Assert.False(Find<ZZTurret>("Turret").readyToFire && !ZZCache.turretManager.rightTurrets[0].isDestroyed);
-        Run(2.2f);
+        Run(0.2f);
+        Assert.True(Find<ParticleEmitter>("Explosion").emit);
+        Assert.True(ZZCache.turretManager.rightTurrets.All(t => t.isDestroyed));
+        ZZPlayer player = ZZCache.playerManager.player1;
+        Assert.False(player.rigidbody.isKinematic);
+        Run(2);
         Assert.StartsWith("Game Over - New Highscore!", Find<UILabel>("GameOverMessage").text);
         Assert.Null(Find("Pause Button"));
         int score = ZZCache.playerManager.player1.score;

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -51,6 +52,9 @@ public class RuleTests : GameTest
         Assert.Equal(4, stage);
         player.UpdateScore(100000);
         Assert.Equal(4, stage);
+        FieldInfo factor = typeof(ZZAsteroidManager).GetField("finalStageFactor", BindingFlags.Instance | BindingFlags.NonPublic);
+        Run(1);
+        Assert.True((float)factor.GetValue(ZZCache.asteroidManager1) > 1.002f);
     }
 
     [Fact]
