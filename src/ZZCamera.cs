@@ -54,7 +54,8 @@ public class ZZCamera : MonoBehaviour {
     void OnDisable()
     {
         // The events are static, so clearing them here drops subscribers left over from an earlier
-        // scene.
+        // scene. A restarted game's camera has already taken over, and its subscribers stay.
+        if (ZZCache.mainCamera != this) { return; }
         OnZoomInit = null;
         OnOrthoSizeChanged = null;
         OnOrthoSizeChangedEnded = null;

@@ -49,8 +49,10 @@ public class ZZTouchWindowLimited : MonoBehaviour
         ZZCamera.OnOrthoSizeChanged -= DuringZoom;
         ZZCamera.OnOrthoSizeChangedEnded -= EndZoom;
         // The cache entry is cleared, so ZZTouchWindow must not forward presses while this object
-        // is disabled.
-        ZZCache.limitedWindow = null;
+        // is disabled. A restarted game's window that has already taken the entry keeps it.
+        if (ZZCache.limitedWindow == this) {
+            ZZCache.limitedWindow = null;
+        }
 	}
 	
     private void InitializeZoom(float sizeMultiplier, float numOfChunks) {

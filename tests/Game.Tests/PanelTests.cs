@@ -46,6 +46,14 @@ public class PanelTests : GameTest
         Assert.True(panel == null);
         Assert.NotNull(ZZCache.menuManager.gamePanel);
         Assert.True(ZZLoadingScreen.isLoading);
+        Run(7.5f);
+        Touch(480, 320);
+        Vector3 start = ZZCache.playerManager.player1.transform.position;
+        Touch(700, 400);
+        Run(1.1f);
+        Assert.NotEqual(start, ZZCache.playerManager.player1.transform.position);
+        Assert.Contains(Asteroids(), a => a.transform.position.y != 0);
+        Assert.Empty(Errors);
     }
 
     [Fact]
