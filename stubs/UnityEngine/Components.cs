@@ -144,7 +144,10 @@ namespace UnityEngine
 
     internal static class Physics
     {
-        internal static void Step(float dt, Dictionary<long, bool> contacts)
+        // Pairs that overlapped after the last step, with whether a trigger is among them.
+        internal class Contact { public Collider a, b; public bool trigger; }
+
+        internal static void Step(float dt, Dictionary<long, Contact> contacts)
         {
             List<Collider> cols = new List<Collider>();
             foreach (GameObject go in World.objects.ToArray())
@@ -154,7 +157,7 @@ namespace UnityEngine
                 if (rb != null && !rb.isKinematic) Move(rb, dt);
                 foreach (Component c in go.components) if (c is Collider && ((Collider)c).enabled) cols.Add((Collider)c);
             }
-            Dictionary<long, bool> now = new Dictionary<long, bool>();
+            Dictionary<long, Contact> now = new Dictionary<long, Contact>();
             List<Action> messages = new List<Action>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
@@ -165,11 +168,12 @@ namespace UnityEngine
                     if (!Overlap(a, b)) continue;
                     // The trigger's own object hears first.
                     if (b.isTrigger && !a.isTrigger) { Collider t = a; a = b; b = t; }
-                    long key = Key(a, b);
-                    now[key] = a.isTrigger || b.isTrigger;
+                    long key = ((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID();
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    now[key] = new Contact { a = a, b = b, trigger = trigger };
                     bool before = contacts.ContainsKey(key);
                     Collider ca = a, cb = b;
-                    if (a.isTrigger || b.isTrigger)
+                    if (trigger)
                     {
                         string msg = before ? "OnTriggerStay" : "OnTriggerEnter";
                         messages.Add(() => { World.Send(ca.gameObject, msg, cb, true); World.Send(cb.gameObject, msg, ca, true); });
@@ -177,25 +181,16 @@ namespace UnityEngine
                     else if (!before)
                         messages.Add(() => { World.Send(ca.gameObject, "OnCollisionEnter", Hit(ca, cb), true); World.Send(cb.gameObject, "OnCollisionEnter", Hit(cb, ca), true); });
                 }
-            foreach (KeyValuePair<long, bool> old in contacts)
-                if (!now.ContainsKey(old.Key) && old.Value)
+            foreach (KeyValuePair<long, Contact> old in contacts)
+                if (!now.ContainsKey(old.Key) && old.Value.trigger)
                 {
-                    Collider a = Find(old.Key >> 32), b = Find(old.Key & 0xffffffff);
-                    if (a != null && b != null)
-                        messages.Add(() => { World.Send(a.gameObject, "OnTriggerExit", b, true); World.Send(b.gameObject, "OnTriggerExit", a, true); });
+                    Collider a = old.Value.a, b = old.Value.b;
+                    messages.Add(() => { World.Send(a.gameObject, "OnTriggerExit", b, true); World.Send(b.gameObject, "OnTriggerExit", a, true); });
                 }
             contacts.Clear();
-            foreach (KeyValuePair<long, bool> p in now) contacts[p.Key] = p.Value;
+            foreach (KeyValuePair<long, Contact> p in now) contacts[p.Key] = p.Value;
             foreach (Action m in messages) m();
         }
-
-        static Dictionary<long, Collider> byId = new Dictionary<long, Collider>();
-        static long Key(Collider a, Collider b)
-        {
-            byId[a.GetInstanceID()] = a; byId[b.GetInstanceID()] = b;
-            return ((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID();
-        }
-        static Collider Find(long id) { Collider c; byId.TryGetValue(id, out c); return c; }
 
         static void Move(Rigidbody rb, float dt)
         {

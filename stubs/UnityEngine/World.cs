@@ -14,7 +14,7 @@ namespace UnityEngine
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         static List<GameObject> pending = new List<GameObject>();
         static Dictionary<Object, float> destroyQueue = new Dictionary<Object, float>();
-        static Dictionary<long, bool> contacts = new Dictionary<long, bool>();
+        static Dictionary<long, Physics.Contact> contacts = new Dictionary<long, Physics.Contact>();
         static HashSet<Renderer> visible = new HashSet<Renderer>();
         internal static Dictionary<int, Action> levels = new Dictionary<int, Action>();
         internal static int loadedLevel = -1, frame, fixedStep, batch, phase;
@@ -27,7 +27,7 @@ namespace UnityEngine
         {
             objects = new List<GameObject>(); behaviours = new List<MonoBehaviour>(); coroutines = new List<Coroutine>();
             pending = new List<GameObject>(); destroyQueue = new Dictionary<Object, float>();
-            contacts = new Dictionary<long, bool>(); visible = new HashSet<Renderer>(); levels = new Dictionary<int, Action>();
+            contacts = new Dictionary<long, Physics.Contact>(); visible = new HashSet<Renderer>(); levels = new Dictionary<int, Action>();
             loadedLevel = -1; frame = 0; fixedStep = 0; batch = 0; fixedAccumulator = 0; asyncLevel = -1; asyncOp = null;
             Time.Reset(); Input.Reset(); Random.seed = 1; PlayerPrefs.Reset(); Application.Reset(); Screen.width = 960; Screen.height = 640;
             if (OnReset != null) OnReset();
