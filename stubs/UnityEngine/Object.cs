@@ -51,7 +51,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -72,7 +71,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
@@ -92,7 +91,7 @@ namespace UnityEngine
             return list.ToArray();
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             World.FillSerializedDefaults(c);
@@ -125,7 +124,6 @@ namespace UnityEngine
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
@@ -152,7 +150,6 @@ namespace UnityEngine
         internal bool awoken, started, isOn;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { World.StopCoroutines(this); }
     }
 
     public class ScriptableObject : Object { }
