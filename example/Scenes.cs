@@ -79,9 +79,9 @@ public static class Scenes
         return c;
     }
     // A button as NGUI scenes hold one: a collider with "Background" and "Sprite" children.
-    public static T Button<T>(string name, Transform parent, float x, float y, float z = 0, string clickSprites = "") where T : IGMButton
+    public static T Button<T>(string name, Transform parent, float x, float y, float z = 0, string clickSprites = "", int layer = -1) where T : IGMButton
     {
-        GameObject go = Make(name, parent, x, y, z);
+        GameObject go = Make(name, parent, x, y, z, layer);
         Box(go, 160, 70);
         Sprite("Background", go.transform, "button_bg");
         Sprite("Sprite", go.transform, name.ToLowerInvariant());
@@ -216,8 +216,7 @@ public static class Scenes
         background.highscoresTransform = Make("Highscores Point", backdrop.transform, -3000, 0, -1000).transform;
         background.creditsTransform = Make("Credits Point", backdrop.transform, 0, -3000, -1000).transform;
         GameObject belt = Make("Asteroid Belt", backdrop.transform);
-        belt.AddComponent<BoxCollider>().size = new Vector3(14400, 1600, 2000);
-        belt.GetComponent<BoxCollider>().isTrigger = true;
+        Box(belt, 14400, 1600, true).size = new Vector3(14400, 1600, 2000);
         belt.AddComponent<ZZAsteroidBelt>();
         for (int i = 0; i < 8; i++)
         {
@@ -247,11 +246,7 @@ public static class Scenes
         GameObject adsAnchor = Make("Ads", buttons.transform);
         adsAnchor.AddComponent<UIAnchor>().side = UIAnchor.Side.BottomRight;
         GameObject disableAds = Button<IGMDisableAdsButton>("DisableAds", adsAnchor.transform, -100, 60).gameObject;
-        GameObject disableAdsPrefab = Host.Prefab(Make("DisableAds", null, -100, 60, 0, UILayer));
-        Box(disableAdsPrefab, 160, 70);
-        Sprite("Background", disableAdsPrefab.transform, "button_bg");
-        Sprite("Sprite", disableAdsPrefab.transform, "disableads");
-        disableAdsPrefab.AddComponent<IGMDisableAdsButton>();
+        GameObject disableAdsPrefab = Host.Prefab(Button<IGMDisableAdsButton>("DisableAds", null, -100, 60, layer: UILayer).gameObject);
         buttons.AddComponent<ZZMainMenuButtons>();
 
         // Game logic with its popup and disable-tips prefabs, the audio manager and the leaderboard facade.

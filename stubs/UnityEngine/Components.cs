@@ -26,8 +26,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in World.objects)
-                    if (World.Live(go) && go.tag == "MainCamera") { Camera c = go.GetComponent<Camera>(); if (c != null && c.enabled) return c; }
+                foreach (Camera c in allCameras) if (c.tag == "MainCamera") return c;
                 return null;
             }
         }
@@ -176,16 +175,16 @@ namespace UnityEngine
                     if (trigger)
                     {
                         string msg = before ? "OnTriggerStay" : "OnTriggerEnter";
-                        messages.Add(() => { World.Send(ca.gameObject, msg, cb, true); World.Send(cb.gameObject, msg, ca, true); });
+                        messages.Add(() => { World.Send(ca.gameObject, msg, cb); World.Send(cb.gameObject, msg, ca); });
                     }
                     else if (!before)
-                        messages.Add(() => { World.Send(ca.gameObject, "OnCollisionEnter", Hit(ca, cb), true); World.Send(cb.gameObject, "OnCollisionEnter", Hit(cb, ca), true); });
+                        messages.Add(() => { World.Send(ca.gameObject, "OnCollisionEnter", Hit(ca, cb)); World.Send(cb.gameObject, "OnCollisionEnter", Hit(cb, ca)); });
                 }
             foreach (KeyValuePair<long, Contact> old in contacts)
                 if (!now.ContainsKey(old.Key) && old.Value.trigger)
                 {
                     Collider a = old.Value.a, b = old.Value.b;
-                    messages.Add(() => { World.Send(a.gameObject, "OnTriggerExit", b, true); World.Send(b.gameObject, "OnTriggerExit", a, true); });
+                    messages.Add(() => { World.Send(a.gameObject, "OnTriggerExit", b); World.Send(b.gameObject, "OnTriggerExit", a); });
                 }
             contacts.Clear();
             foreach (KeyValuePair<long, Contact> p in now) contacts[p.Key] = p.Value;

@@ -101,8 +101,8 @@ namespace UnityEngine
             return c;
         }
 
-        public void SendMessage(string methodName) { World.Send(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value) { World.Send(this, methodName, value, true); }
+        public void SendMessage(string methodName) { World.Send(this, methodName, null); }
+        public void SendMessage(string methodName, object value) { World.Send(this, methodName, value); }
 
         public static GameObject Find(string name)
         {

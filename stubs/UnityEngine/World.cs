@@ -97,10 +97,10 @@ namespace UnityEngine
             return m;
         }
 
-        internal static bool Call(MonoBehaviour mb, string name, params object[] args)
+        internal static void Call(MonoBehaviour mb, string name, params object[] args)
         {
             MethodInfo m = FindMethod(mb.GetType(), name);
-            if (m == null) return false;
+            if (m == null) return;
             object[] pass = m.GetParameters().Length == 0 ? null : new object[] { args.Length > 0 ? args[0] : null };
             try
             {
@@ -109,10 +109,9 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             catch (ArgumentException e) { Debug.LogException(e); }
-            return true;
         }
 
-        internal static void Send(GameObject go, string name, object value, bool hasValue)
+        internal static void Send(GameObject go, string name, object value)
         {
             if ((object)go == null || go.destroyed) return;
             foreach (Component c in go.components.ToArray())
@@ -314,7 +313,7 @@ namespace UnityEngine
                 else if (kind == 2) ready = y is WaitForEndOfFrame && (frame > co.waitFrame || co.waitPhase < 5);
                 else if (y is WaitForSeconds) ready = frame > co.waitFrame && Time.time >= co.resumeTime;
                 else if (y is AsyncOperation) ready = frame > co.waitFrame && ((AsyncOperation)y).isDone;
-                else if (y is Coroutine) ready = ((Coroutine)y).done && frame > co.waitFrame && !coroutines.Contains((Coroutine)y);
+                else if (y is Coroutine) ready = ((Coroutine)y).done && frame > co.waitFrame;
                 else ready = !(y is WaitForFixedUpdate || y is WaitForEndOfFrame) && frame > co.waitFrame;
                 if (ready) Advance(co);
             }
@@ -372,9 +371,7 @@ namespace UnityEngine
 
         static void UpdateVisibility()
         {
-            List<Camera> cams = new List<Camera>();
-            foreach (GameObject go in objects)
-                if (Live(go)) { Camera c = go.GetComponent<Camera>(); if (c != null && c.enabled) cams.Add(c); }
+            Camera[] cams = Camera.allCameras;
             foreach (GameObject go in objects.ToArray())
             {
                 Renderer r = go.GetComponent<Renderer>();
@@ -387,7 +384,7 @@ namespace UnityEngine
                         if ((c.cullingMask & (1 << go.layer)) != 0 && c.Sees(go.transform.position)) { now = true; break; }
                 if (now == was) continue;
                 if (now) visible.Add(r); else visible.Remove(r);
-                Send(go, now ? "OnBecameVisible" : "OnBecameInvisible", null, false);
+                Send(go, now ? "OnBecameVisible" : "OnBecameInvisible", null);
             }
         }
     }
