@@ -290,6 +290,8 @@ public class ZZMenuManager : MonoBehaviour {
 			loadingScreen.Show();
 		}
 	
+		// The game must always start at normal speed, even if the previous one was left paused.
+		Time.timeScale = 1.0f;
 		inGameUI.SetActiveRecursively(false);
 		ZZCache.disableTips.Hide(true);
 		//delete game, reinstantiate

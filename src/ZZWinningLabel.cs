@@ -13,13 +13,9 @@ public class ZZWinningLabel : MonoBehaviour {
     // bool so we don't do any updates
     private bool isTied = true;
     
-    private void Awake() {
-        // The game-over handler is added in Awake but removed in OnDisable, so re-enabling the
-        // object does not hook it again.
-        ZZAsteroidManager.OnGameOver += OnGameOver;
-    }
-
     private void OnEnable() {
+        // Hooked on every enable, as OnDisable removes it.
+        ZZAsteroidManager.OnGameOver += OnGameOver;
         gameLogic = ZZCache.gameLogic;
         playerManager = ZZCache.playerManager;
         

@@ -16,12 +16,11 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void StartingAGameLoadsBehindATimeStopThenZoomsInAndHandsOver()
+    public void StartingAGameShowsLoadingUntilTheShipIsReadyThenZoomsInAndHandsOver()
     {
         ToMainMenu();
         Click("Singleplayer");
         Assert.Equal("Mode: Singleplayer", Lumos.Events.Last().Key);
-        Assert.Equal(0f, Time.timeScale);
         Assert.True(ZZLoadingScreen.isLoading);
         Run(1.6f);
         Assert.Contains("Loading .", Find<UILabel>("LoadingText").text);

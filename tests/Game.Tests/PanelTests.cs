@@ -152,6 +152,16 @@ public class PanelTests : GameTest
         Assert.Equal(480f, winning.transform.position.x);
         KillShip();
         Assert.Equal("[3EBFDD]WINNER!", winning.text);
+        // A second versus game, from the main menu, shows its winner too.
+        Touch(480, 320);
+        Run(1);
+        Click("Multiplayer");
+        Run(1.2f);
+        Click("Versus");
+        Run(7.5f);
+        ZZCache.playerManager.player2.UpdateScore(30);
+        KillShip();
+        Assert.Equal("[C66223]WINNER!", Find<UILabel>("WinningLabel").text);
     }
 
     [Fact]
