@@ -331,7 +331,8 @@ public static class Scenes
         zship.healParticles = heal;
         GameObject hull = Make("Box02", ship.transform, 120, 0);
         Mesh(hull, "hull");
-        Box(hull, 300, 760).size = new Vector3(300, 760, 400);
+        // The hull's box leaves the turrets out on both sides and the dish out of its top, so flying asteroids reach them.
+        Box(hull, 140, 500).size = new Vector3(140, 500, 400);
         GameObject projectile = Host.Prefab(Make("Projectile", null));
         Mesh(projectile, "laser");
         Sphere(projectile, 15, true);

@@ -42,19 +42,26 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void AHitTurretOrDishIsKnockedLooseAndTurretsCanBeSwitched()
+    public void AnAsteroidFlyingIntoATurretOrTheDishKnocksItLooseAndTurretsCanBeSwitched()
     {
         StartGame();
+        int health = 20, lost = 0;
+        ZZShip.OnHealthUpdate += h => health = h;
         ZZTurret turret = ZZCache.turretManager.rightTurrets[0];
-        NextAsteroid().transform.position = turret.transform.position;
-        Run(2 * Frame);
+        GameObject dish = Find("Dish");
+        foreach (Vector3 target in new[] { turret.transform.position, dish.transform.position + new Vector3(0, 30, 0) })
+        {
+            ZZAsteroid a = NextAsteroid();
+            a.transform.position = target + new Vector3(300, 0, 0);
+            a.rigidbody.velocity = new Vector3(-500, 0, 0);
+            lost += a.size;
+            Run(0.6f);
+        }
         Assert.True(turret.isDestroyed);
         Assert.NotNull(turret.transform.parent.GetComponent<Rigidbody>());
         Assert.False(turret.collider.enabled);
-        GameObject dish = Find("Dish");
-        NextAsteroid().transform.position = dish.transform.position;
-        Run(2 * Frame);
         Assert.NotNull(dish.transform.parent.GetComponent<Rigidbody>());
+        Assert.Equal(20 - lost, health);
         ZZCache.turretManager.EnableAllTurrets();
         Assert.False(turret.isDestroyed);
         ZZCache.turretManager.DestroyAllTurrets();
