@@ -172,13 +172,15 @@ namespace UnityEngine
                     now[key] = new Contact { a = a, b = b, trigger = trigger };
                     bool before = contacts.ContainsKey(key);
                     Collider ca = a, cb = b;
+                    // A pair whose object an earlier message of this step switched off, or whose collider it disabled, hears nothing.
+                    Func<bool> due = () => World.Live(ca.gameObject) && World.Live(cb.gameObject) && ca.enabled && cb.enabled;
                     if (trigger)
                     {
                         string msg = before ? "OnTriggerStay" : "OnTriggerEnter";
-                        messages.Add(() => { World.Send(ca.gameObject, msg, cb); World.Send(cb.gameObject, msg, ca); });
+                        messages.Add(() => { if (due()) { World.Send(ca.gameObject, msg, cb); World.Send(cb.gameObject, msg, ca); } });
                     }
                     else if (!before)
-                        messages.Add(() => { World.Send(ca.gameObject, "OnCollisionEnter", Hit(ca, cb)); World.Send(cb.gameObject, "OnCollisionEnter", Hit(cb, ca)); });
+                        messages.Add(() => { if (due()) { World.Send(ca.gameObject, "OnCollisionEnter", Hit(ca, cb)); World.Send(cb.gameObject, "OnCollisionEnter", Hit(cb, ca)); } });
                 }
             foreach (KeyValuePair<long, Contact> old in contacts)
                 if (!now.ContainsKey(old.Key) && old.Value.trigger)

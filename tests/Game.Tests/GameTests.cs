@@ -143,6 +143,26 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void AnAsteroidTouchedByThePlayerAndAProjectileInOneStepScoresOnce()
+    {
+        StartGame();
+        ZZPlayer player = ZZCache.playerManager.player1;
+        ZZAsteroid a = NextAsteroid();
+        a.rigidbody.velocity = Vector3.zero;
+        player.transform.position = a.transform.position;
+        // The projectile's first step takes it 100 along its forward axis, onto the asteroid.
+        Object.Instantiate(ZZCache.turretManager.rightTurrets[0].projectilePrefab, a.transform.position - new Vector3(0, 0, 100), Quaternion.identity);
+        ZZAsteroidManager m = ZZCache.asteroidManager1;
+        int labels = Host.Objects.Count(g => g.name == "FloatingScore(Clone)"), score = player.score;
+        int hits = m.numOfAsteroidsCollidedWithPlayer + m.numOfAsteroidsCollidedWithProjectile;
+        Run(3 * Frame);
+        Assert.False(a.gameObject.active);
+        Assert.Equal(labels + 1, Host.Objects.Count(g => g.name == "FloatingScore(Clone)"));
+        Assert.Equal(score + a.CalculateScore(), player.score);
+        Assert.Equal(hits + 1, m.numOfAsteroidsCollidedWithPlayer + m.numOfAsteroidsCollidedWithProjectile);
+    }
+
+    [Fact]
     public void HitsWithinHalfASecondMakeACombo()
     {
         StartGame();
