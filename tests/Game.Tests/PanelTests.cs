@@ -155,10 +155,7 @@ public class PanelTests : GameTest
         // A second versus game, from the main menu, shows its winner too.
         Touch(480, 320);
         Run(1);
-        Click("Multiplayer");
-        Run(1.2f);
-        Click("Versus");
-        Run(7.5f);
+        StartGame("Versus", fromStart: false);
         ZZCache.playerManager.player2.UpdateScore(30);
         KillShip();
         Assert.Equal("[C66223]WINNER!", Find<UILabel>("WinningLabel").text);

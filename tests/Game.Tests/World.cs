@@ -60,11 +60,11 @@ public abstract class GameTest
         Run(13);
     }
 
-    // From the main menu into a running game, past the intro zoom; unless asked to keep it, the
-    // first tip is closed and no more tips show.
-    protected static void StartGame(string option = "Singleplayer", bool keepTip = false)
+    // From the main menu (reached from the start of the app unless already there) into a running
+    // game, past the intro zoom; unless asked to keep it, the first tip is closed and no more tips show.
+    protected static void StartGame(string option = "Singleplayer", bool keepTip = false, bool fromStart = true)
     {
-        ToMainMenu();
+        if (fromStart) ToMainMenu();
         if (option != "Singleplayer") { Click("Multiplayer"); Run(1.2f); }
         Click(option);
         Run(7.5f);
