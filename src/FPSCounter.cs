@@ -28,7 +28,7 @@ public class FPSCounter : MonoBehaviour
             // display one fractional digit
             float fps = accum / frames;
 			label.text = fps.ToString("f" + Mathf.Clamp(1, 0, 10));		
-			label.color = fps >= 30 ? Color.green : fps > 10 ? Color.red : Color.yellow;
+			label.color = fps >= 30 ? Color.green : fps > 10 ? Color.yellow : Color.red;
 
             accum = 0.0F;
             frames = 0;

@@ -114,7 +114,7 @@ public class ZZAsteroid : MonoBehaviour {
 		
 		IsStasisModeOn = isStasisOn;
 		
-		meshFilter.mesh = asteroidMeshes[Random.Range(0, asteroidMeshes.Length-1)];
+		meshFilter.mesh = asteroidMeshes[Random.Range(0, asteroidMeshes.Length)];
 		
 		YposMin = MinY;
 		YposMax = MaxY;

@@ -74,7 +74,7 @@ public class ZZAsteroidMenu : MonoBehaviour
 	public void InitializeAsteroid(Vector3 moveOffset)
 	{
 		// Mesh Variables
-		meshFilter.mesh = 	asteroidMeshes[UnityEngine.Random.Range(0, asteroidMeshes.Length - 1)];
+		meshFilter.mesh = 	asteroidMeshes[UnityEngine.Random.Range(0, asteroidMeshes.Length)];
 		
 		// Rotation Variables
 		localXRotationFactor = 	UnityEngine.Random.Range(2.5f, 4.5f);

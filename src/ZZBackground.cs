@@ -8,7 +8,7 @@ public class ZZBackground : MonoBehaviour {
     private AudioSource audioSource;
 
     // Use this for initialization
-	void Awake()
+	void OnEnable()
 	{
         ZZCache.background = this;
 

@@ -62,7 +62,7 @@ public class ZZDish : MonoBehaviour {
             // Add the impact to the corner of the satellite dish
             rBody.AddForceAtPosition(
                 (new Vector3(0, Random.Range(0f, 2f) - 1, .1f) + transform.right * -1) * 300,
-                new Vector3(
+                transform.position + new Vector3(
                     Random.Range(0f, 2f) - 1,
                     Random.Range(0f, 2f) - 1,
                     Random.Range(0f, 2f) - 1), ForceMode.Impulse

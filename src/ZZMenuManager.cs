@@ -189,6 +189,7 @@ public class ZZMenuManager : MonoBehaviour {
 			ZZCache.disableTips.Hide(true);
 		
 			this.gameObject.active = true;
+			shownMenu = mainMenu;
 			
 			menuBackdrop.SetActiveRecursively(true);			
 			mainMenu.SetActiveRecursively(true);
@@ -291,7 +292,11 @@ public class ZZMenuManager : MonoBehaviour {
 		}
 	
 		// The game must always start at normal speed, even if the previous one was left paused.
-		Time.timeScale = 1.0f;
+		// While the loading screen shows, time stays stopped until its Hide puts it back.
+		if(!ZZLoadingScreen.isLoading)
+		{
+			Time.timeScale = 1.0f;
+		}
 		inGameUI.SetActiveRecursively(false);
 		ZZCache.disableTips.Hide(true);
 		//delete game, reinstantiate

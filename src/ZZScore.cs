@@ -84,6 +84,7 @@ public class ZZScore : MonoBehaviour
         if (!gameLogic.versus && !isPlayer1)
         {
             this.gameObject.active = false;
+            return;
         }
         else if(gameLogic.versus && isPlayer1)
         {
@@ -115,7 +116,9 @@ public class ZZScore : MonoBehaviour
             }
         }
 
-        if(gameLogic.multiplayer && !gameLogic.versus)
+        // In multiplayer player 1's label hears both players, as co-op's sum and versus' average
+        // take both scores.
+        if(gameLogic.multiplayer && isPlayer1)
         {
             ZZCache.playerManager.player1.OnScoreUpdate += OnScoreUpdate;
             ZZCache.playerManager.player2.OnScoreUpdate += OnScoreUpdate;
@@ -143,7 +146,7 @@ public class ZZScore : MonoBehaviour
 		{
             ZZCache.playerManager.player1.OnScoreUpdate -= OnScoreUpdate;
 		}
-        else
+        if (!isPlayer1 || gameLogic.multiplayer)
         {
 		    ZZCache.playerManager.player2.OnScoreUpdate -= OnScoreUpdate;
         }

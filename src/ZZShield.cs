@@ -57,10 +57,10 @@ public class ZZShield : MonoBehaviour
 
     private AudioSource audioSource;
 
-    void Awake()
+    void OnEnable()
     {
-        // This subscribes in Awake and unsubscribes in OnDisable. Re-enabling the object does not
-        // subscribe again.
+        // This subscribes in OnEnable and unsubscribes in OnDisable, so a re-enabled shield still
+        // hears the game over.
         ZZAsteroidManager.OnGameOver += OnGameOver;
     }
 

@@ -15,6 +15,11 @@ public class ZZShipDecalTint : MonoBehaviour {
     private void Start() {
         ZZShip.OnHealthUpdate += OnHealthUpdate;
     }
+
+    private void OnDestroy() {
+        // The event is static, so a destroyed decal must leave it.
+        ZZShip.OnHealthUpdate -= OnHealthUpdate;
+    }
     
     private void OnHealthUpdate(int health) {
         // Health maps linearly onto damage: 20 or more shows the first decal, 0 gives alpha 1. For

@@ -21,9 +21,9 @@ public class ZZStasisField : MonoBehaviour {
     
     private ZZCamera mainCamera;
     
-    private void Awake() {
-        // The game-over handler is added in Awake but removed in OnDisable, so it must stay paired
-        // with that removal.
+    private void OnEnable() {
+        // The game-over handler is added in OnEnable and removed in OnDisable, so it must stay
+        // paired with that removal.
         ZZAsteroidManager.OnGameOver += OnGameOver;
     }
 

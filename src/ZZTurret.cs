@@ -129,8 +129,12 @@ public class ZZTurret : MonoBehaviour {
 		
         // rotate to target
         while (!doneRotating) {
-            // If LateUpdate drops the target outside the cone, doneRotating may never turn true
-            // and this loop waits for the next lock.
+            // LateUpdate stops aiming once the target is gone or outside the cone, so doneRotating
+            // would never turn true: the turret gives up and is ready for a new target.
+            if (targetTransform == null) {
+                readyToFire = true;
+                yield break;
+            }
             yield return new WaitForEndOfFrame ();
         }
         
@@ -190,11 +194,11 @@ public class ZZTurret : MonoBehaviour {
             body.interpolation = RigidbodyInterpolation.Interpolate;
             body.constraints = RigidbodyConstraints.None;
             
-            // knock the turret away with a force at a random position
+            // knock the turret away with a force at a random point on it
             body.AddForceAtPosition(new Vector3(rightTurret ? 1.0f : -1.0f,
                                                 Random.Range(0.0f, 2.0f) - 1.0f,
                                                 0.1f) * 300.0f, 
-                                    (new Vector3(Random.Range(0.0f, 2.0f) - 1.0f, 
+                                    transform.position + (new Vector3(Random.Range(0.0f, 2.0f) - 1.0f, 
                                                 Random.Range(0.0f, 2.0f) - 1.0f, 
                                                 Random.Range(0.0f, 2.0f) - 1.0f)),
                                     ForceMode.Impulse);

@@ -24,8 +24,9 @@ public class ZZWinningLabel : MonoBehaviour {
         
         // if we're not in VS mode, just disable it
         if (!gameLogic.versus) {
-            // Deactivating here still runs the score hookups below. OnDisable then removes them.
+            // Deactivating here runs OnDisable at once, so the score hookups below are skipped.
             gameObject.active = false;
+            return;
         }
         
         playerManager.player1.OnScoreUpdate += OnScoreUpdate;
@@ -65,6 +66,7 @@ public class ZZWinningLabel : MonoBehaviour {
             isTied = false;
         } else {
             isTied = true;
+            label.enabled = false;
         }
     }
     

@@ -21,6 +21,7 @@ public class GameTests : GameTest
         ToMainMenu();
         Click("Singleplayer");
         Assert.Equal("Mode: Singleplayer", Lumos.Events.Last().Key);
+        Assert.Equal(0f, Time.timeScale);
         Assert.True(ZZLoadingScreen.isLoading);
         Run(1.6f);
         Assert.Contains("Loading .", Find<UILabel>("LoadingText").text);

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using AndroidApp;
 using UnityEngine;
 using Xunit;
@@ -46,6 +47,7 @@ public class PanelTests : GameTest
         Assert.True(panel == null);
         Assert.NotNull(ZZCache.menuManager.gamePanel);
         Assert.True(ZZLoadingScreen.isLoading);
+        Assert.Equal(0f, Time.timeScale);
         Run(7.5f);
         Touch(480, 320);
         Vector3 start = ZZCache.playerManager.player1.transform.position;
@@ -53,6 +55,9 @@ public class PanelTests : GameTest
         Run(1.1f);
         Assert.NotEqual(start, ZZCache.playerManager.player1.transform.position);
         Assert.Contains(Asteroids(), a => a.transform.position.y != 0);
+        // The old ship's decal no longer hears the ship's health.
+        System.Delegate health = (System.Delegate)typeof(ZZShip).GetField("OnHealthUpdate", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.Single(health.GetInvocationList(), d => d.Target is ZZShipDecalTint);
         Assert.Empty(Errors);
     }
 

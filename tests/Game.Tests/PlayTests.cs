@@ -39,6 +39,15 @@ public class PlayTests : GameTest
         Assert.Single(ZZCache.gameLogic.audio.oneShots, c => c.name == "turret_fire");
         Assert.False(a.gameObject.active);
         Assert.True(ZZCache.asteroidManager1.numOfAsteroidsCollidedWithProjectile > 0);
+        // A target that leaves the cone while the turret still aims leaves it ready for the next.
+        a = NextAsteroid();
+        a.transform.position = new Vector3(-300, -150, 0);
+        a.rigidbody.velocity = Vector3.zero;
+        for (int i = 0; i < 30 && right[1].targetAsteroid == null; i++) Run(Frame);
+        a.transform.position = new Vector3(-300, -900, 0);
+        Run(0.1f);
+        Assert.Null(right[1].targetAsteroid);
+        Assert.True(right[1].readyToFire);
     }
 
     [Fact]

@@ -67,6 +67,10 @@ public class RuleTests : GameTest
         Assert.Equal(0, stage);
         ZZCache.playerManager.player2.UpdateScore(5000);
         Assert.Equal(3, stage);
+        // A disabled score label hears neither player.
+        Find("Score").active = false;
+        ZZCache.playerManager.player2.UpdateScore(30000);
+        Assert.Equal(3, stage);
 
         StartGame("Versus");
         stage = 0;

@@ -29,7 +29,7 @@ public class ToolTests : GameTest
         Assert.Equal(Color.green, label.color);
         Host.Run(0.6f, 1f / 20);
         Assert.Equal("20.0", label.text);
-        Assert.Equal(Color.red, label.color);
+        Assert.Equal(Color.yellow, label.color);
         fps.SendMessage("OnClick");
         Assert.Equal(30, Application.targetFrameRate);
         fps.SendMessage("OnClick");
