@@ -11,10 +11,10 @@ public class LoadingScreen : MonoBehaviour {
     float timeToUpdateText = 0.5f;
 
     void Start() {
-        theCamera = NGUITools.FindCameraForLayer(base.gameObject.layer);
+        theCamera = NGUITools.FindCameraForLayer(gameObject.layer);
         // Both the screen and its camera's object survive the scene load, so the fade can play
         // over the new scene.
-        DontDestroyOnLoad(base.gameObject);
+        DontDestroyOnLoad(gameObject);
         DontDestroyOnLoad(theCamera);
 
         // Every child but one must be a UISprite. The one UILabel child takes the remaining slot.

@@ -130,7 +130,7 @@ public class ZZAsteroidManager : MonoBehaviour
 			if (playerIndex == 2)
 			{
 				// Player 2's manager only runs in multiplayer games.
-				base.enabled = false;
+				enabled = false;
 			}
 		}
 		else

@@ -15,7 +15,7 @@ public class ZZExplosion : MonoBehaviour {
         OFF
     }
 
-    private ZZExplosion.ExplosionState currState;
+    private ExplosionState currState;
 
     private float smokeDelay;
     private float smokeLength;

@@ -64,7 +64,7 @@ public class ZZHighScoresMenu : ZZMenu
                 UILabel label = parent.GetChild(j).GetComponent<UILabel>();               
                 // N0 gives thousands separators and no decimals, for example 12345.6 shows as
                 // 12,346.
-                label.text = ""+(highScores[j]).ToString("N0");
+                label.text = highScores[j].ToString("N0");
             }
         }        
     }

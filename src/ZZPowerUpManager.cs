@@ -87,7 +87,7 @@ public class ZZPowerUpManager : MonoBehaviour
 
         // The prefab index is the type minus one. powerupPrefab must hold shield, repair, stasis
         // and bomb in that order.
-        GameObject powerUp = (GameObject)Utils.InstantiatePrefab(powerupPrefab[powerUpType - 1], this.transform);
+        GameObject powerUp = Utils.InstantiatePrefab(powerupPrefab[powerUpType - 1], this.transform);
      
         Ypos = Random.Range(YposMin, YposMax);
 
@@ -132,7 +132,7 @@ public class ZZPowerUpManager : MonoBehaviour
         // Only direct children are pushed out from the ship. Inactive ones are skipped.
         foreach (Transform child in transform)
 		{
-            if (child.gameObject.active == true)
+            if (child.gameObject.active)
 			{
                 Vector3 dir = child.position - shipPosition;
                 child.GetComponent<Rigidbody>().AddForce(dir.normalized * 200000);

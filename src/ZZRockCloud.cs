@@ -39,7 +39,7 @@ public class ZZRockCloud : MonoBehaviour
         // assigned back to the animator afterwards.
         if (theType == AsteroidType.GOLD)
         {
-            Color[] colors = gameObject.GetComponent<ParticleAnimator>().GetComponent<ParticleAnimator>().colorAnimation;
+            Color[] colors = GetComponent<ParticleAnimator>().colorAnimation;
             colors[0] = new Color(1.0f, 0.90f, 0.54f, 0.04f);
             colors[1] = new Color(1.0f, 0.83f, 0.27f, 0.7f);
             colors[2] = new Color(1.0f, 0.75f, 0.0f, 1.0f);
@@ -50,7 +50,7 @@ public class ZZRockCloud : MonoBehaviour
         }
         else if (theType == AsteroidType.PLATINUM)
         {
-            Color[] colors = gameObject.GetComponent<ParticleAnimator>().GetComponent<ParticleAnimator>().colorAnimation;
+            Color[] colors = GetComponent<ParticleAnimator>().colorAnimation;
             colors[0] = new Color(0.83984375f, 0.83984375f, 0.83984375f, 0.04f);
             colors[1] = new Color(0.59375f, 0.59375f, 0.59375f, 0.7f);
             colors[2] = new Color(0.33f, 1.0f, 1.0f, 1.0f);
@@ -61,7 +61,7 @@ public class ZZRockCloud : MonoBehaviour
         }
         else if (theType == AsteroidType.SILVER)
         {
-            Color[] colors = gameObject.GetComponent<ParticleAnimator>().GetComponent<ParticleAnimator>().colorAnimation;
+            Color[] colors = GetComponent<ParticleAnimator>().colorAnimation;
             colors[0] = new Color(0.83984375f, 0.83984375f, 0.83984375f, 0.04f);
             colors[1] = new Color(0.59375f, 0.59375f, 0.59375f, 0.7f);
             colors[2] = new Color(0.9f, 0.9f, 0.9f, 1.0f);

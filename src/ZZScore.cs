@@ -211,7 +211,7 @@ public class ZZScore : MonoBehaviour
 
                 // Versus compares the average of both scores. Both labels may pass this check, but
                 // only player 1 acts on it.
-                if ((((ZZCache.playerManager.player1.score + ZZCache.playerManager.player2.score)/2) >= plateauMarker))
+                if ((ZZCache.playerManager.player1.score + ZZCache.playerManager.player2.score) / 2 >= plateauMarker)
                 {
                     if (plateauMarker <= 15000 && isPlayer1)
                     {
@@ -223,7 +223,7 @@ public class ZZScore : MonoBehaviour
             {
                 currentPlayerScore = ZZCache.playerManager.player1.score + ZZCache.playerManager.player2.score;
 
-                if ((currentPlayerScore) >= plateauMarker)
+                if (currentPlayerScore >= plateauMarker)
                 {
                     if (plateauMarker <= 30000)
                     {

@@ -54,7 +54,7 @@ public class ZZShip : MonoBehaviour
 	
         ZZCache.audioManager.AddAudioSource(audioSource, true);
 
-        shakeHash = iTween.Hash("amount", new Vector3(10f, 10f, 10f), "time", 0.5f, "ignoretimescale", (true));
+        shakeHash = iTween.Hash("amount", new Vector3(10f, 10f, 10f), "time", 0.5f, "ignoretimescale", true);
 	}
 
     void OnDestroy()

@@ -24,7 +24,7 @@ public class ZZShipDecalTint : MonoBehaviour {
     private void OnHealthUpdate(int health) {
         // Health maps linearly onto damage: 20 or more shows the first decal, 0 gives alpha 1. For
         // example, health 10 gives 0.5.
-        SetAlpha(1.0f - (float)health / 20.0f);
+        SetAlpha(1.0f - health / 20.0f);
     }
     
     public void SetAlpha(float newAlpha) {

@@ -24,7 +24,7 @@ public class ZZTouchWindow : MonoBehaviour
         ZZCamera.OnOrthoSizeChangedEnded += EndZoom;
 		
 		myTransform = transform;
-		Vector3 screenVector = UnityEngine.Camera.mainCamera.ScreenToWorldPoint(
+		Vector3 screenVector = Camera.mainCamera.ScreenToWorldPoint(
 									new Vector3(Screen.width, Screen.height, 0));
 		// This assumes the camera is centred on the origin: twice the top-right world corner is
 		// the full screen width and height.
