@@ -113,12 +113,7 @@ public class ZZAsteroidManager : MonoBehaviour
 	
 	public void AsteroidHitWithShip()
 	{
-		AudioClip hullHit;
-		{
-			int randomNumber = UnityEngine.Random.Range(0, 2);
-			
-			hullHit = randomNumber == 0 ? HullHit1 : HullHit2;
-		}
+		AudioClip hullHit = UnityEngine.Random.Range(0, 2) == 0 ? HullHit1 : HullHit2;
 		gameLogic.PlayClip(hullHit);
 	}
 	
@@ -208,16 +203,14 @@ public class ZZAsteroidManager : MonoBehaviour
 					// pre-stasis values.
 					minSpawnTimeLimit /= 2.0f;
 					maxSpawnTimeLimit /= 2.0f;
-					GameObject asteroid = null;
 					foreach (GameObject a in asteroidPool)
 					{
 						// Only active asteroids are sped back up; pooled inactive ones get fresh
 						// velocity when they are reinitialised.
 						if (a.active)
 						{
-							asteroid = a;
-							asteroid.rigidbody.velocity *= 2.0f;
-							asteroid.rigidbody.angularVelocity *= 2.0f;
+							a.rigidbody.velocity *= 2.0f;
+							a.rigidbody.angularVelocity *= 2.0f;
 						}
 					}
 					isStasisModeOn = false;
@@ -757,14 +750,12 @@ public class ZZAsteroidManager : MonoBehaviour
 			stasisModeTimer 	= maxStasisMode;
 			isStasisModeOn 	= true;
 			
-			GameObject asteroid = null;
 			foreach (GameObject a in asteroidPool)
 			{
 				if (a.active)
 				{
-					asteroid = a;
-					asteroid.rigidbody.velocity /= 2.0f;
-					asteroid.rigidbody.angularVelocity /= 2.0f;
+					a.rigidbody.velocity /= 2.0f;
+					a.rigidbody.angularVelocity /= 2.0f;
 				}
 			}
 		}

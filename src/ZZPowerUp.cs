@@ -12,32 +12,25 @@ public abstract class ZZPowerUp : MonoBehaviour
     {
 		if (playerIndex == 1)
 		{
-			ZZCache.powerUpManager1.numOfPowerupsCollected = ZZCache.powerUpManager1.numOfPowerupsCollected + 1;
+			ZZCache.powerUpManager1.numOfPowerupsCollected++;
 		}
 		else
 		{
-			ZZCache.powerUpManager2.numOfPowerupsCollected = ZZCache.powerUpManager2.numOfPowerupsCollected + 1;
+			ZZCache.powerUpManager2.numOfPowerupsCollected++;
 		}
 		// The thresholds are checked against player 1's count. Only the highest threshold reached
 		// is unlocked on each call.
-		int i = ZZCache.powerUpManager1.numOfPowerupsCollected;
-		if (i >= 100)
+		if (ZZCache.powerUpManager1.numOfPowerupsCollected >= 100)
 		{
 			OpenFeintFacade.UnlockAchievement(1600452);
 		}
-		else
+		else if (ZZCache.powerUpManager1.numOfPowerupsCollected >= 50)
 		{
-			if (ZZCache.powerUpManager1.numOfPowerupsCollected >= 50)
-			{
-				OpenFeintFacade.UnlockAchievement(1600442);
-			}
-			else
-			{
-				if (ZZCache.powerUpManager1.numOfPowerupsCollected >= 10)
-				{
-					OpenFeintFacade.UnlockAchievement(1600432);
-				}
-			}
+			OpenFeintFacade.UnlockAchievement(1600442);
+		}
+		else if (ZZCache.powerUpManager1.numOfPowerupsCollected >= 10)
+		{
+			OpenFeintFacade.UnlockAchievement(1600432);
 		}
 	}
 }

@@ -102,9 +102,7 @@ public class ZZPowerUpManager : MonoBehaviour
                 scriptRef = powerUp.GetComponent<ZZRepairKit>();
                 break;
             case 3://Stasis
-                {
-                    scriptRef = powerUp.GetComponent<ZZStasis>();
-                }
+                scriptRef = powerUp.GetComponent<ZZStasis>();
                 break;
             case 4://Bomb
                 scriptRef = powerUp.GetComponent<ZZBomb>();

@@ -132,8 +132,6 @@ public class ZZShip : MonoBehaviour
         {
             OnHealthUpdate(health);
         }
-
-        return;
 	}
 
     public void RepairKitHit()
