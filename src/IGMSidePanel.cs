@@ -48,9 +48,9 @@ public class IGMSidePanel : MonoBehaviour {
 		
 		// The dialog's collider spans twice the half extents, the full screen size, and is shifted
 		// by the panel thickness.
-		BoxCollider confirmationColider = (BoxCollider)confirmationDialog.collider;
-		confirmationColider.center = new Vector3(-_menuBackgroundSize, -150, 0);
-		confirmationColider.size = new Vector3(_realWidth * 2, _realHeight * 2, 0);
+		BoxCollider confirmationCollider = (BoxCollider)confirmationDialog.collider;
+		confirmationCollider.center = new Vector3(-_menuBackgroundSize, -150, 0);
+		confirmationCollider.size = new Vector3(_realWidth * 2, _realHeight * 2, 0);
     }
 
     void UpdatePositions() {

@@ -63,9 +63,9 @@ public class UITiledSprite : UISlicedSprite
 		}
 
 		// Calculate the dimensions of the sprite in UV space
-		Vector2 minMax = new Vector2(rect.xMin / tex.width, rect.yMin / tex.height);
-		Vector2 scaleUV0 = new Vector2(rect.xMax / tex.width, rect.yMax / tex.height);
-		Vector2 scaleUV1 = scaleUV0;
+		Vector2 minUV = new Vector2(rect.xMin / tex.width, rect.yMin / tex.height);
+		Vector2 maxUV = new Vector2(rect.xMax / tex.width, rect.yMax / tex.height);
+		Vector2 clippedUV = maxUV;
 
 		float y = 0f;
 
@@ -73,7 +73,7 @@ public class UITiledSprite : UISlicedSprite
 		{
 			float x = 0f;
 			// Reset for each row, because the last column of the previous row may have cut it.
-			scaleUV1.x = scaleUV0.x;
+			clippedUV.x = maxUV.x;
 			float y2 = y + pixelV;
 
 			// The last row is shortened and its UVs are cut by the same fraction. A partial tile
@@ -81,7 +81,7 @@ public class UITiledSprite : UISlicedSprite
 			if (y2 > 1f)
 			{
 				// Want to keep the tile pixel-perfect, so not just clipping it
-				scaleUV1.y = Mathf.Lerp(minMax.y, scaleUV0.y, (1f - y) / pixelV);
+				clippedUV.y = Mathf.Lerp(minUV.y, maxUV.y, (1f - y) / pixelV);
 				y2 = 1f;
 			}
 
@@ -92,7 +92,7 @@ public class UITiledSprite : UISlicedSprite
 				if (x2 > 1f)
 				{
 					// Same here -- keep the tile pixel-perfect
-					scaleUV1.x = Mathf.Lerp(minMax.x, scaleUV0.x, (1f - x) / pixelU);
+					clippedUV.x = Mathf.Lerp(minUV.x, maxUV.x, (1f - x) / pixelU);
 					x2 = 1f;
 				}
 
@@ -101,10 +101,10 @@ public class UITiledSprite : UISlicedSprite
 				verts.Add(new Vector3(x,  -y2, 0f));
 				verts.Add(new Vector3(x,  -y,  0f));
 
-				uvs.Add(new Vector2(scaleUV1.x, 1f - minMax.y));
-				uvs.Add(new Vector2(scaleUV1.x, 1f - scaleUV1.y));
-				uvs.Add(new Vector2(minMax.x, 1f - scaleUV1.y));
-				uvs.Add(new Vector2(minMax.x, 1f - minMax.y));
+				uvs.Add(new Vector2(clippedUV.x, 1f - minUV.y));
+				uvs.Add(new Vector2(clippedUV.x, 1f - clippedUV.y));
+				uvs.Add(new Vector2(minUV.x, 1f - clippedUV.y));
+				uvs.Add(new Vector2(minUV.x, 1f - minUV.y));
 
 				cols.Add(color);
 				cols.Add(color);

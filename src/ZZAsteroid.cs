@@ -455,7 +455,7 @@ public class ZZAsteroid : MonoBehaviour {
 	
 	public void DetermineSize(float xScale, float yScale, float zScale)
 	{
-		float tempScale = (xScale + yScale + zScale) / 3.0f;
+		float scaleAvg = (xScale + yScale + zScale) / 3.0f;
 		// Bounds of the possible average scale: min = -20 + 100 = 80, max = 20 + 300 = 320. The -1
 		// undoes the exclusive maximum.
 		float min = (xScaleMin + yScaleMin + zScaleMin) / 3.0f + scaleMin;
@@ -463,15 +463,15 @@ public class ZZAsteroid : MonoBehaviour {
 		
 		// Five equal bands of 48 each: size 1 up to 128, size 2 up to 176, size 3 up to 224, size
 		// 4 up to 272, size 5 above that.
-		float breakPoints = (max - min) / 5.0f;
+		float bandWidth = (max - min) / 5.0f;
 		
-		if(tempScale <= (min + breakPoints))
+		if(scaleAvg <= (min + bandWidth))
 			size = 1;
-		else if(tempScale > (min + breakPoints) && tempScale <= (min + 2 * breakPoints))
+		else if(scaleAvg > (min + bandWidth) && scaleAvg <= (min + 2 * bandWidth))
 			size = 2;
-		else if(tempScale > (min + 2 * breakPoints) && tempScale <= (min + 3 * breakPoints))
+		else if(scaleAvg > (min + 2 * bandWidth) && scaleAvg <= (min + 3 * bandWidth))
 			size = 3;
-		else if(tempScale > (min + 3 * breakPoints) && tempScale <= (min + 4 * breakPoints))
+		else if(scaleAvg > (min + 3 * bandWidth) && scaleAvg <= (min + 4 * bandWidth))
 			size = 4;
 		else size = 5;
 	}

@@ -51,7 +51,7 @@ public class ZZPlayer : MonoBehaviour {
     private bool asteroidHitPopupDisplayed;
     private bool displayedBombPopup;
     private bool displayedShieldPopup;
-    private bool displayedStatisPopup;
+    private bool displayedStasisPopup;
     private bool displayedRepairPopup;
 
     void Start() {
@@ -255,7 +255,7 @@ public class ZZPlayer : MonoBehaviour {
         }
         else if (powerup is ZZStasis) {
             message = "This is the [FF0000]Statis Field[-] power-up.\nIt slows down the asteroid belt.";
-            hasDisplayed = displayedStatisPopup;
+            hasDisplayed = displayedStasisPopup;
         }
         else {
             message = "This is the [FF0000]Repair Kit[-] power-up.\nIt increases the health of your ship.";
@@ -270,7 +270,7 @@ public class ZZPlayer : MonoBehaviour {
                 displayedShieldPopup = true;
             }
             else if (powerup is ZZStasis) {
-                displayedStatisPopup = true;
+                displayedStasisPopup = true;
             }
             else {
                 displayedRepairPopup = true;

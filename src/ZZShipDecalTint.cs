@@ -28,10 +28,10 @@ public class ZZShipDecalTint : MonoBehaviour {
     }
     
     public void SetAlpha(float newAlpha) {
-        float temp = Mathf.Clamp(newAlpha, 0.0f, 1.0f);
+        float clampedAlpha = Mathf.Clamp(newAlpha, 0.0f, 1.0f);
         // With 4 textures and alpha 0.5 this gives index 2. An alpha of exactly 1 would give 4,
         // which the next clamp pulls back to 3.
-        int dmgTextureIndex = (int)(damageTextures.Length * temp);
+        int dmgTextureIndex = (int)(damageTextures.Length * clampedAlpha);
         dmgTextureIndex = Mathf.Clamp(dmgTextureIndex, 0, damageTextures.Length - 1);
         theMaterial.SetTexture("_DecalTex", damageTextures[dmgTextureIndex]);
     }
