@@ -198,9 +198,9 @@ public class ZZTurret : MonoBehaviour {
             body.AddForceAtPosition(new Vector3(rightTurret ? 1.0f : -1.0f,
                                                 Random.Range(0.0f, 2.0f) - 1.0f,
                                                 0.1f) * 300.0f, 
-                                    transform.position + (new Vector3(Random.Range(0.0f, 2.0f) - 1.0f, 
+                                    transform.position + new Vector3(Random.Range(0.0f, 2.0f) - 1.0f, 
                                                 Random.Range(0.0f, 2.0f) - 1.0f, 
-                                                Random.Range(0.0f, 2.0f) - 1.0f)),
+                                                Random.Range(0.0f, 2.0f) - 1.0f),
                                     ForceMode.Impulse);
             
             // disable the collider to prevent any projectile hits.
