@@ -3,7 +3,7 @@ using AndroidApp;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 to 14: starting a game, moving, asteroid waves, scoring, damage and game over.
+// Starting a game, moving, asteroid waves, scoring, damage and game over.
 public class GameTests : GameTest
 {
     // Puts the next asteroid on a target and lets the physics step see it.

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 to 9: menu navigation, the back key, high scores and the menu background.
+// Menu navigation, the back key, high scores and the menu background.
 public class MenuTests : GameTest
 {
     [Theory]

@@ -4,7 +4,7 @@ using AndroidApp;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 to 23: the pause menu, sound, versus, ads, leaderboards and links.
+// The pause menu, sound, versus, ads, leaderboards and links.
 public class PanelTests : GameTest
 {
     static void Pause() { Click("PauseButton"); Run(0.6f); }

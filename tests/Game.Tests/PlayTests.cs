@@ -4,7 +4,7 @@ using AndroidApp;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 to 17: turrets, power-ups and tips.
+// Turrets, power-ups and tips.
 public class PlayTests : GameTest
 {
     // What ZZAsteroidManager.TriggerPowerUp hands each power-up manager.

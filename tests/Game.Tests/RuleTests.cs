@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on: health and alarm bands, plateaus per mode, and the tips flag.
+// The rules the game rests on: health and alarm bands, plateaus per mode, and the tips flag.
 public class RuleTests : GameTest
 {
     [Fact]

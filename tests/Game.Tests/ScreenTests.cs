@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 5: the disclaimer, splash, studio intro, splash timer and loading screen.
+// The disclaimer, splash, studio intro, splash timer and loading screen.
 public class ScreenTests : GameTest
 {
     int loads;

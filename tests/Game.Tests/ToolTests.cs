@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 24 to 32: tools, widgets, inventory, effects on call and utilities, each on an object as a
+// Tools, widgets, inventory, effects on call and utilities, each on an object as a
 // scene would hold it.
 public class ToolTests : GameTest
 {
